@@ -177,6 +177,72 @@ namespace MinecraftPlaces {
                 }
             }
         }
+
+        /// <summary>
+        /// Store a new record in data file.
+        /// </summary>
+        /// <param name="Place">Place named.</param>
+        /// <param name="X">X Coordinate.</param> 
+        /// <param name="Y">Y Coordinate.</param> 
+        /// <param name="Z">Z Coordinate.</param>
+        /// <param name="Notes">Place notes.</param>
+        /// <param name="World">Minecraft world.</param>
+        public static void AddPlace(string Place, string X, string Y, string Z, string Notes, string World) {
+            using (SQLiteConnection Connection = new SQLiteConnection(PlacesService.ConnectionString)) {
+                using (SQLiteCommand Command = new SQLiteCommand(Connection)) {
+
+                    try {
+
+                        Command.CommandText = "INSERT INTO Places (Place, X, Y, Z, Notes, World) VALUES (@Place, @X, @Y, @Z, @Notes, @World)";
+
+                        //add parameters:
+                        Command.Parameters.AddWithValue("@Place", Place);
+                        Command.Parameters.AddWithValue("@X", X);
+                        Command.Parameters.AddWithValue("@Y", Y);
+                        Command.Parameters.AddWithValue("@Z", Z);
+                        Command.Parameters.AddWithValue("@Notes", Notes);
+                        Command.Parameters.AddWithValue("@World", World);
+
+                        //open connection:
+                        Connection.Open();
+
+                        //execute:
+                        Command.ExecuteNonQuery();
+                    }
+                    catch (Exception Ex) {
+                        MessageBox.Show(Ex.Message, "Error!", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Delete a record from data file.
+        /// </summary>
+        /// <param name="UniqueID">Primary key.</param>
+        public static void DeletePlace(string UniqueID) {
+            using (SQLiteConnection Connection = new SQLiteConnection(PlacesService.ConnectionString)) {
+                using (SQLiteCommand Command = new SQLiteCommand(Connection)) {
+
+                    try {
+
+                        Command.CommandText = "DELETE FROM Places WHERE Uid = @Uid";
+
+                        //add parameters:
+                        Command.Parameters.AddWithValue("@Uid", UniqueID);
+
+                        //open connection:
+                        Connection.Open();
+
+                        //execute:
+                        Command.ExecuteNonQuery();
+                    }
+                    catch (Exception Ex) {
+                        MessageBox.Show(Ex.Message, "Error!", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    }
+                }
+            }
+        }
     }
 
     /// <summary>
