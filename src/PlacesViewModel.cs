@@ -56,6 +56,15 @@ namespace MinecraftPlaces {
         public IList SelectedPlaces { get; set; }
 
         /// <summary>
+        /// Gets a value indicating whether no place is selected in the grid.
+        /// </summary>
+        private bool NothingSelected {
+            get {
+                return SelectedPlaces == null || SelectedPlaces.Count.Equals(0);
+            }
+        }
+
+        /// <summary>
         /// Gets the places from the data store.
         /// </summary>
         public ObservableCollection<PlacesModel> Places { get; private set; }
@@ -144,7 +153,7 @@ namespace MinecraftPlaces {
         /// Update the first selected place.
         /// </summary>
         private void EditPlace() {
-            if (SelectedPlaces == null || SelectedPlaces.Count.Equals(0)) {
+            if (NothingSelected) {
                 return;
             }
             PlacesModel Place = (PlacesModel)SelectedPlaces[0];
@@ -159,7 +168,7 @@ namespace MinecraftPlaces {
         /// Store a copy of the first selected place, as changed in the dialog, as a new place.
         /// </summary>
         private void DuplicatePlace() {
-            if (SelectedPlaces == null || SelectedPlaces.Count.Equals(0)) {
+            if (NothingSelected) {
                 return;
             }
             AddPlace((PlacesModel)SelectedPlaces[0]);
@@ -169,7 +178,7 @@ namespace MinecraftPlaces {
         /// Delete the selected places once the user agrees.
         /// </summary>
         private void DeletePlaces() {
-            if (SelectedPlaces == null || SelectedPlaces.Count.Equals(0)) {
+            if (NothingSelected) {
                 return;
             }
             List<PlacesModel> Selected = SelectedPlaces.Cast<PlacesModel>().ToList();
