@@ -17,7 +17,7 @@ namespace MinecraftPlaces
         /// Typed reference to the same PlacesViewModel instance that is set as DataContext in the
         /// constructor.
         /// </summary>
-        private PlacesViewModel MembersSearchData;
+        private PlacesViewModel ViewModel;
         /// <summary>
         /// Preference keys map to string values; booleans are stored as "True"/"False" and numbers
         /// in the current culture's format.
@@ -37,7 +37,7 @@ namespace MinecraftPlaces
 
             // The cast is always valid because DataContext was assigned a PlacesViewModel on the
             // line above.
-            MembersSearchData = (PlacesViewModel)this.DataContext;
+            ViewModel = (PlacesViewModel)this.DataContext;
 
             Preferences = PreferencesService.GetPreferences();
         }
@@ -193,22 +193,22 @@ namespace MinecraftPlaces
                             this.PrefsShowWorlds.IsChecked = true;
 
                             // Place the Worlds list also in the filter.
-                            this.MembersSearchData.PlacesGroup.GroupDescriptions.Add(new PropertyGroupDescription("World"));
+                            this.ViewModel.PlacesGroup.GroupDescriptions.Add(new PropertyGroupDescription("World"));
                             // Sorting is by Place first and then World, so within each World group
                             // the places are alphabetical.
-                            this.MembersSearchData.PlacesGroup.SortDescriptions.Clear();
-                            this.MembersSearchData.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
-                            this.MembersSearchData.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "World", Direction = ListSortDirection.Ascending });
-                            this.MembersSearchData.PlacesGroup.Refresh();
+                            this.ViewModel.PlacesGroup.SortDescriptions.Clear();
+                            this.ViewModel.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
+                            this.ViewModel.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "World", Direction = ListSortDirection.Ascending });
+                            this.ViewModel.PlacesGroup.Refresh();
                         }
                         else
                         {
                             this.PrefsShowWorlds.IsChecked = false;
     
-                            this.MembersSearchData.PlacesGroup.GroupDescriptions.Clear();
-                            this.MembersSearchData.PlacesGroup.SortDescriptions.Clear();
-                            this.MembersSearchData.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
-                            this.MembersSearchData.PlacesGroup.Refresh();
+                            this.ViewModel.PlacesGroup.GroupDescriptions.Clear();
+                            this.ViewModel.PlacesGroup.SortDescriptions.Clear();
+                            this.ViewModel.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
+                            this.ViewModel.PlacesGroup.Refresh();
                         }
                     }
                     else
@@ -217,10 +217,10 @@ namespace MinecraftPlaces
                         this.PrefsShowWorlds.IsChecked = true;
 
                         // Place the Worlds list also in the filter.
-                        this.MembersSearchData.PlacesGroup.GroupDescriptions.Add(new PropertyGroupDescription("World"));
-                        this.MembersSearchData.PlacesGroup.SortDescriptions.Clear();
-                        this.MembersSearchData.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
-                        this.MembersSearchData.PlacesGroup.Refresh();
+                        this.ViewModel.PlacesGroup.GroupDescriptions.Add(new PropertyGroupDescription("World"));
+                        this.ViewModel.PlacesGroup.SortDescriptions.Clear();
+                        this.ViewModel.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
+                        this.ViewModel.PlacesGroup.Refresh();
                     }
 
                     if (this.Preferences.ContainsKey("Application.Interface.ShowStatusBar"))
@@ -395,20 +395,20 @@ namespace MinecraftPlaces
             if (this.PrefsShowWorlds.IsChecked.Equals(true))
             {
                 // Place the Worlds list also in the filter.
-                this.MembersSearchData.PlacesGroup.GroupDescriptions.Add(new PropertyGroupDescription("World"));
-                this.MembersSearchData.PlacesGroup.SortDescriptions.Clear();
-                this.MembersSearchData.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
-                this.MembersSearchData.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "World", Direction = ListSortDirection.Ascending });
-                this.MembersSearchData.PlacesGroup.Refresh();
+                this.ViewModel.PlacesGroup.GroupDescriptions.Add(new PropertyGroupDescription("World"));
+                this.ViewModel.PlacesGroup.SortDescriptions.Clear();
+                this.ViewModel.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
+                this.ViewModel.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "World", Direction = ListSortDirection.Ascending });
+                this.ViewModel.PlacesGroup.Refresh();
             }
             else if (this.PrefsShowWorlds.IsChecked.Equals(false))
             {
                 // Turning grouping off leaves a flat list sorted by Place only.
-                this.MembersSearchData.PlacesGroup.GroupDescriptions.Clear();
+                this.ViewModel.PlacesGroup.GroupDescriptions.Clear();
     
-                this.MembersSearchData.PlacesGroup.SortDescriptions.Clear();
-                this.MembersSearchData.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
-                this.MembersSearchData.PlacesGroup.Refresh();
+                this.ViewModel.PlacesGroup.SortDescriptions.Clear();
+                this.ViewModel.PlacesGroup.SortDescriptions.Add(new SortDescription() { PropertyName = "Place", Direction = ListSortDirection.Ascending });
+                this.ViewModel.PlacesGroup.Refresh();
             }
         }
 
@@ -463,35 +463,35 @@ namespace MinecraftPlaces
             try
             {
                 // An empty filter text removes the view filter so that every row is shown again.
-                MembersSearchData.SearchFilter = this.SearchText.Text;
+                ViewModel.SearchFilter = this.SearchText.Text;
 
-                if (!MembersSearchData.SearchFilter.Equals(string.Empty))
+                if (!ViewModel.SearchFilter.Equals(string.Empty))
                 {
                     // The first checked item wins; if none is checked, the previous filter is left
                     // in place.
                     if (SearchingPlacesOnly.IsChecked.Equals(true))
-                        MembersSearchData.PlacesGroup.Filter = MembersSearchData.PlaceFilter;
+                        ViewModel.PlacesGroup.Filter = ViewModel.PlaceFilter;
 
                     else if (SearchingCoordinatesOnly.IsChecked.Equals(true))
-                        MembersSearchData.PlacesGroup.Filter = MembersSearchData.CoordinatesFilter;
+                        ViewModel.PlacesGroup.Filter = ViewModel.CoordinatesFilter;
 
                     else if (SearchingXOnly.IsChecked.Equals(true))
-                        MembersSearchData.PlacesGroup.Filter = MembersSearchData.XFilter;
+                        ViewModel.PlacesGroup.Filter = ViewModel.XFilter;
 
                     else if (SearchingYOnly.IsChecked.Equals(true))
-                        MembersSearchData.PlacesGroup.Filter = MembersSearchData.YFilter;
+                        ViewModel.PlacesGroup.Filter = ViewModel.YFilter;
 
                     else if (SearchingZOnly.IsChecked.Equals(true))
-                        MembersSearchData.PlacesGroup.Filter = MembersSearchData.ZFilter;
+                        ViewModel.PlacesGroup.Filter = ViewModel.ZFilter;
 
                     else if (SearchingNotesOnly.IsChecked.Equals(true))
-                        MembersSearchData.PlacesGroup.Filter = MembersSearchData.NotesFilter;
+                        ViewModel.PlacesGroup.Filter = ViewModel.NotesFilter;
 
                     else if (SearchingWorldOnly.IsChecked.Equals(true))
-                        MembersSearchData.PlacesGroup.Filter = MembersSearchData.WorldFilter;
+                        ViewModel.PlacesGroup.Filter = ViewModel.WorldFilter;
                 }
-                else if (MembersSearchData.SearchFilter.Equals(string.Empty))
-                    MembersSearchData.PlacesGroup.Filter = null;
+                else if (ViewModel.SearchFilter.Equals(string.Empty))
+                    ViewModel.PlacesGroup.Filter = null;
             }
             catch (Exception ex)
             {

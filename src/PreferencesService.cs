@@ -54,9 +54,9 @@ namespace MinecraftPlaces {
         public static void SavePreferences(string FileName, Dictionary<string, string> Preferences) {
 
             // The settings are written in key order, so new rows get Uids in name order.
-            var l = (from pair in Preferences
-                     orderby pair.Key
-                     select pair).ToList();
+            var SortedPreferences = (from pair in Preferences
+                                     orderby pair.Key
+                                     select pair).ToList();
             if (!File.Exists(Functions.ApplicationPath + PreferencesService.ConnectionPreferencesFile)) {
                 // This creates an empty file; the table is created inside the transaction below.
                 SQLiteConnection.CreateFile(Functions.ApplicationPath + PreferencesService.ConnectionPreferencesFile);
@@ -70,7 +70,7 @@ namespace MinecraftPlaces {
                     using (SQLiteTransaction Transaction = Connection.BeginTransaction()) {
                         Command.CommandText = "CREATE TABLE IF NOT EXISTS Preferences (Uid INTEGER PRIMARY KEY AUTOINCREMENT, Preference nvarchar(128), Value nvarchar(128))";
                         Command.ExecuteNonQuery();
-                        foreach (KeyValuePair<string, string> Setting in l) {
+                        foreach (KeyValuePair<string, string> Setting in SortedPreferences) {
                             try {
                                 // Upsert by name: a count of zero inserts a new row, any other
                                 // count updates the value.
