@@ -55,8 +55,7 @@ namespace MinecraftPlaces {
         /// <param name="FilePath">File to launch.</param>
         /// <param name="Arguments">Command Line Arguments.</param> 
         private void StartProcess(string FilePath, string Arguments) {
-            Process RunProcess = null;
-            RunProcess = new System.Diagnostics.Process();
+            Process RunProcess = new System.Diagnostics.Process();
             RunProcess.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(FilePath);
 
             // The path is quoted only when arguments follow, so a path with spaces stays one

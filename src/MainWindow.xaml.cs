@@ -33,11 +33,8 @@ namespace MinecraftPlaces
             InitializeComponent();
             Functions.RetrieveDirectoryInfo();
             PlacesService.CreateFile();
-            this.DataContext = new PlacesViewModel();
-
-            // The cast is always valid because DataContext was assigned a PlacesViewModel on the
-            // line above.
-            ViewModel = (PlacesViewModel)this.DataContext;
+            ViewModel = new PlacesViewModel();
+            this.DataContext = ViewModel;
 
             Preferences = PreferencesService.GetPreferences();
         }
